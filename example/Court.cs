@@ -1,4 +1,4 @@
-// The start: does the engine's part. Builds the court the scripts look up by name, runs frames, takes the mouse from typed commands and prints what the screen would show.
+// The start: does the engine's part. Builds the court, runs frames and takes the mouse from typed commands.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,46 +13,49 @@ public static class Court {
         }
     }
 
-    static GameObject Make (string name, float x, float y, float z, GameObject parent = null) {
+    static GameObject Make (string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
         GameObject g = new GameObject(name);
         g.transform.parent = parent?.transform;
         g.transform.localPosition = new Vector3(x, y, z);
         return g;
     }
 
-    static Text Label (string name, GameObject parent) => Make(name, 0, 0, 0, parent).AddComponent<Text>();
+    static Text Label (string name, GameObject parent) => Make(name, parent).AddComponent<Text>();
 
     public static void Build () {
         Scene.Reset();
-        Vector3 hoopAt = new Vector3(0, 3.05f, 0);
-        GameObject camera = Make("Camera", 0, 8, -16);
+        GameObject camera = Make("Camera", null, 0, 8, -16);
         Player player = camera.AddComponent<Player>();
         camera.AddComponent<Intro>();
-        player.hands = Make("Hands", 0, -0.3f, 0.5f, camera).transform;
+        player.hands = Make("Hands", camera, 0, -0.3f, 0.5f).transform;
         player.lowestPower = 4;
         player.highestPower = 12;
-
-        player.ballPrefab = Make("Ball", 0, 0, 0);
+        player.ballPrefab = Make("Ball");
         player.ballPrefab.tag = "Player";
         player.ballPrefab.AddComponent<Rigidbody>();
         player.ballPrefab.AddComponent<Collider>();
         Scene.objects.Remove(player.ballPrefab);
 
-        GameObject hoop = Make("Hoop", 0, 3.05f, 0);
+        GameObject hoop = Make("Hoop", null, 0, 3.05f, 0);
         hoop.AddComponent<Hoop>();
         Collider ring = hoop.AddComponent<Collider>();
         ring.isTrigger = true;
         ring.size = new Vector3(0.45f, 0.3f, 0.45f);
-        Make("Net", 0, 2.85f, 0);
+        Make("Net", null, 0, 2.85f, 0);
 
-        player.spots = new Spot[] {
-            MakeSpot(1, 0, -4), MakeSpot(2, -2, -5.5f), MakeSpot(3, 0, -7)
-        };
-        GameObject rack = Make("Rack", 1.5f, 1, -4);
+        float[] spotX = { 0, -2, 0 }, spotZ = { -4, -5.5f, -7 };
+        player.spots = new Spot[3];
+        for (int i = 0; i < 3; i++) {
+            GameObject g = Make("Spot" + (i + 1), null, spotX[i], 0, spotZ[i]);
+            g.AddComponent<Renderer>();
+            player.spots[i] = g.AddComponent<Spot>();
+            player.spots[i].value = i + 1;
+        }
+        GameObject rack = Make("Rack", null, 1.5f, 1, -4);
         rack.AddComponent<Reloader>();
-        Make("RackFocus", 0, 0, 0, rack);
+        Make("RackFocus", rack);
 
-        GameObject board = Make("Scoreboard", 6, 1.7f, 0);
+        GameObject board = Make("Scoreboard", null, 6, 1.7f, 0);
         board.transform.forward = new Vector3(-1, 0, 0);
         Scoreboard scoreboard = board.AddComponent<Scoreboard>();
         scoreboard.score = Label("Score", board);
@@ -63,10 +66,10 @@ public static class Court {
         scoreboard.backboardText = Label("Backboard", hoop);
         scoreboard.backboardText.gameObject.AddComponent<TextColourify>();
 
-        GameObject canvas = Make("UICanvas", 0, 0, 0);
+        GameObject canvas = Make("UICanvas");
         Label("TimeText", canvas).gameObject.AddComponent<TextColourify>();
         foreach (string name in new[] { "pbBG", "CamBG", "Blank", "PowerBar" }) {
-            Make(name, 0, 0, 0, canvas).AddComponent<Image>();
+            Make(name, canvas).AddComponent<Image>();
         }
         GameObject bar = GameObject.Find("PowerBar");
         bar.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 20);
@@ -74,22 +77,11 @@ public static class Court {
         bar.AddComponent<ImageColourify>();
 
         Vector3[] points = { new Vector3(0, 8, -16), new Vector3(12, 4, -6), new Vector3(-10, 3, -6), new Vector3(0, 1.7f, -10) };
-        for (int i = 0; i < points.Length; i++) {
-            Make("P" + (i + 1), points[i].x, points[i].y, points[i].z).transform.forward = hoopAt - points[i];
+        for (int i = 0; i < 4; i++) {
+            Make("P" + (i + 1), null, points[i].x, points[i].y, points[i].z).transform.forward = hoop.transform.position - points[i];
         }
-        camera.transform.rotation = GameObject.Find("P1").transform.rotation;
-
-        Colourify colourify = Make("Colourify", 0, 0, 0).AddComponent<Colourify>();
-        colourify.mats = new Material[] { new Material(), new Material() };
+        Make("Colourify").AddComponent<Colourify>().mats = new[] { new Material(), new Material() };
         Scene.Frame();
-    }
-
-    static Spot MakeSpot (int value, float x, float z) {
-        GameObject g = Make("Spot" + value, x, 0, z);
-        g.AddComponent<Renderer>();
-        Spot spot = g.AddComponent<Spot>();
-        spot.value = value;
-        return spot;
     }
 
     public static void Command (string line) {
@@ -118,24 +110,19 @@ public static class Court {
             Scene.Frame();
             Input.held[1] = false;
         } else if (verb == "show") {
-            Show();
+            Transform eye = GameObject.Find("Camera").transform;
+            Console.WriteLine("camera at " + eye.position + " facing " + eye.forward);
+            foreach (GameObject g in Scene.objects.FindAll(g => g.activeInHierarchy)) {
+                Text text = g.GetComponent<Text>();
+                RectTransform rect = g.GetComponent<RectTransform>();
+                if (text != null) {
+                    Console.WriteLine(g.name + ": " + text.text + " " + text.color);
+                } else if (g.GetComponent<Image>() != null) {
+                    Console.WriteLine(g.name + (rect != null ? " " + rect.rect.width.ToString("F0") : ""));
+                }
+            }
         } else {
             Console.WriteLine("commands: wait S, look X Y, press, release, click NAME, right, show");
-        }
-    }
-
-    static void Show () {
-        Transform camera = GameObject.Find("Camera").transform;
-        Console.WriteLine("camera at " + camera.position + " facing " + camera.forward);
-        foreach (GameObject g in Scene.objects) {
-            Text text = g.GetComponent<Text>();
-            RectTransform rect = g.GetComponent<RectTransform>();
-            if (g.activeInHierarchy && text != null) {
-                Console.WriteLine(g.name + ": " + text.text + " " + text.color);
-            }
-            if (g.activeInHierarchy && g.GetComponent<Image>() != null) {
-                Console.WriteLine(g.name + (rect != null ? " " + rect.rect.width.ToString("F0") : ""));
-            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: the members the scripts call, a frame loop, gravity and box triggers; no renderer.
+// Plain stand-in for the Unity engine: the members the scripts call, a frame loop, gravity and box triggers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,57 +8,40 @@ using N = System.Numerics;
 
 namespace UnityEngine {
 
-    public struct Vector2 {
-        public float x, y;
-        public Vector2 (float x, float y) { this.x = x; this.y = y; }
-    }
+    public record struct Vector2 (float x, float y);
 
-    public struct Vector3 {
-        public float x, y, z;
-        public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+    public record struct Vector3 (float x, float y, float z) {
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator * (Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
-        public static Vector3 operator * (float f, Vector3 a) => a * f;
-        public static Vector3 operator / (Vector3 a, float f) => a * (1 / f);
+        public static Vector3 operator + (Vector3 a, Vector3 b) => (N.Vector3) a + (N.Vector3) b;
+        public static Vector3 operator - (Vector3 a, Vector3 b) => (N.Vector3) a - (N.Vector3) b;
+        public static Vector3 operator * (Vector3 a, float f) => (N.Vector3) a * f;
+        public static Vector3 operator * (float f, Vector3 a) => (N.Vector3) a * f;
+        public static Vector3 operator / (Vector3 a, float f) => (N.Vector3) a / f;
         public static implicit operator N.Vector3 (Vector3 v) => new N.Vector3(v.x, v.y, v.z);
         public static implicit operator Vector3 (N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
-        public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
+        public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => N.Vector3.Lerp(a, b, Mathf.Clamp(t, 0, 1));
         public static float Distance (Vector3 a, Vector3 b) => N.Vector3.Distance(a, b);
         public override string ToString () => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
     }
 
-    public struct Quaternion {
-        internal N.Quaternion q;
-        internal Quaternion (N.Quaternion q) { this.q = q; }
-        public static Quaternion identity => new Quaternion(N.Quaternion.Identity);
-        public static Quaternion operator * (Quaternion a, Quaternion b) => new Quaternion(a.q * b.q);
+    public record struct Quaternion (N.Quaternion q) {
+        public static implicit operator Quaternion (N.Quaternion q) => new Quaternion(q);
+        public static Quaternion operator * (Quaternion a, Quaternion b) => a.q * b.q;
         public static Vector3 operator * (Quaternion a, Vector3 v) => N.Vector3.Transform(v, a.q);
-        internal Quaternion inverse => new Quaternion(N.Quaternion.Inverse(q));
-
-        public static Quaternion Slerp (Quaternion a, Quaternion b, float t) {
-            return new Quaternion(N.Quaternion.Slerp(a.q, b.q, Mathf.Clamp(t, 0, 1)));
-        }
+        internal Quaternion inverse => N.Quaternion.Inverse(q);
+        public static Quaternion Slerp (Quaternion a, Quaternion b, float t) => N.Quaternion.Slerp(a.q, b.q, Mathf.Clamp(t, 0, 1));
 
         public static Quaternion LookRotation (Vector3 forward, Vector3 up) {
-            N.Vector3 z = N.Vector3.Normalize(forward);
-            N.Vector3 x = N.Vector3.Normalize(N.Vector3.Cross(up, z));
-            N.Vector3 y = N.Vector3.Cross(z, x);
-            return new Quaternion(N.Quaternion.CreateFromRotationMatrix(new N.Matrix4x4(x.X, x.Y, x.Z, 0, y.X, y.Y, y.Z, 0, z.X, z.Y, z.Z, 0, 0, 0, 0, 1)));
+            return N.Quaternion.CreateFromRotationMatrix(N.Matrix4x4.CreateWorld(N.Vector3.Zero, -(N.Vector3) forward, up));
         }
 
         internal static Quaternion Euler (float x, float y, float z) {
-            return new Quaternion(Axis(Vector3.up, y) * Axis(new Vector3(1, 0, 0), x) * Axis(new Vector3(0, 0, 1), z));
+            return N.Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180);
         }
-
-        static N.Quaternion Axis (Vector3 axis, float degrees) => N.Quaternion.CreateFromAxisAngle(axis, degrees * MathF.PI / 180);
     }
 
-    public struct Color {
-        public float r, g, b, a;
-        public Color (float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
+    public record struct Color (float r, float g, float b, float a = 1) {
 
         public static Color HSVToRGB (float h, float s, float v) {
             float Channel (float n) {
@@ -71,17 +54,15 @@ namespace UnityEngine {
         public override string ToString () => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
     }
 
-    public struct Rect {
-        public float width, height;
-    }
+    public record struct Rect (float width, float height);
 
     public enum Space { Self, World }
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
     public enum CursorLockMode { None, Locked }
 
     public static class Mathf {
         public static float Clamp (float value, float min, float max) => Math.Clamp(value, min, max);
-        public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
+        public static float Lerp (float a, float b, float t) => float.Lerp(a, b, Clamp(t, 0, 1));
         public static float Max (float a, float b) => Math.Max(a, b);
         public static int Min (int a, int b) => Math.Min(a, b);
         public static float Round (float f) => MathF.Round(f);
@@ -92,13 +73,13 @@ namespace UnityEngine {
     public static class Random {
         static System.Random random = new System.Random();
         public static int Range (int min, int max) => random.Next(min, max);
-        public static Quaternion rotation => new Quaternion(N.Quaternion.Normalize(new N.Quaternion(Next(), Next(), Next(), Next())));
+        public static Quaternion rotation => N.Quaternion.Normalize(new N.Quaternion(Next(), Next(), Next(), Next()));
         static float Next () => (float) random.NextDouble() * 2 - 1;
     }
 
     public static class Time {
         public static float time;
-        public static float deltaTime => 0.02f;
+        public const float deltaTime = 0.02f;
     }
 
     public static class Input {
@@ -113,21 +94,16 @@ namespace UnityEngine {
 
     public static class Cursor {
         public static CursorLockMode lockState;
-        public static bool visible = true;
+        public static bool visible;
     }
 
     public static class PlayerPrefs {
         const string file = "PlayerPrefs.txt";
-        static Dictionary<string, int> values = new Dictionary<string, int>();
+        static Dictionary<string, int> values;
 
         internal static void Load () {
-            values.Clear();
-            if (File.Exists(file)) {
-                foreach (string line in File.ReadAllLines(file)) {
-                    string[] pair = line.Split('=');
-                    values[pair[0]] = int.Parse(pair[1]);
-                }
-            }
+            string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+            values = lines.Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]));
         }
 
         public static int GetInt (string key, int defaultValue) => values.TryGetValue(key, out int value) ? value : defaultValue;
@@ -140,31 +116,27 @@ namespace UnityEngine {
         internal float dieAt = float.MaxValue;
         internal bool alive => dieAt > Time.time;
 
-        public static void Destroy (Object o, float delay = 0) {
-            o.dieAt = Time.time + delay;
-        }
+        public static void Destroy (Object o, float delay = 0) => o.dieAt = Time.time + delay;
 
         public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation, Transform parent) {
             GameObject copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
             foreach (Component c in original.components) {
-                Component part = c.Copy();
-                part.gameObject = copy;
-                copy.components.Add(part);
+                copy.components.Add(c.Copy());
+                copy.components.Last().gameObject = copy;
             }
-            copy.transform.localScale = original.transform.localScale;
             copy.transform.parent = parent;
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return copy;
         }
 
-        public static T FindObjectOfType<T> () where T : Component => Scene.All<T>().FirstOrDefault();
+        public static T FindObjectOfType<T> () => Scene.All<T>().FirstOrDefault();
     }
 
     public class GameObject : Object {
-        public string tag = "Untagged";
+        public string tag;
         public Transform transform;
-        internal List<Component> components = new List<Component>();
+        internal List<Component> components = new();
         bool active = true;
 
         public GameObject (string name) {
@@ -179,9 +151,8 @@ namespace UnityEngine {
         public static GameObject Find (string name) => Scene.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         public T AddComponent<T> () where T : Component, new() {
-            T c = new T { gameObject = this };
-            components.Add(c);
-            return c;
+            components.Add(new T { gameObject = this });
+            return (T) components.Last();
         }
 
         public void SendMessage (string method, params object[] args) {
@@ -197,23 +168,22 @@ namespace UnityEngine {
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
+
         internal Component Copy () => (Component) MemberwiseClone();
     }
 
     public class Transform : Component {
         Transform parentTransform;
         public Vector3 localPosition;
-        Quaternion localRotation = Quaternion.identity;
+        Quaternion localRotation = N.Quaternion.Identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform parent {
             get => parentTransform;
             set {
-                Vector3 p = position;
-                Quaternion r = rotation;
+                (Vector3 p, Quaternion r) = (position, rotation);
                 parentTransform = value;
-                position = p;
-                rotation = r;
+                (position, rotation) = (p, r);
             }
         }
 
@@ -225,7 +195,7 @@ namespace UnityEngine {
         public Quaternion rotation {
             get => parent == null ? localRotation : parent.rotation * localRotation;
             set {
-                Quaternion q = new Quaternion(N.Quaternion.Normalize(value.q));
+                Quaternion q = N.Quaternion.Normalize(value.q);
                 localRotation = parent == null ? q : parent.rotation.inverse * q;
             }
         }
@@ -252,7 +222,7 @@ namespace UnityEngine {
         public void CancelInvoke () => Scene.invokes.RemoveAll(i => i.behaviour == this);
 
         internal void Call (string method, params object[] args) {
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(this, args);
         }
     }
 
@@ -265,7 +235,7 @@ namespace UnityEngine {
     public class Collider : Component {
         public bool isTrigger;
         public Vector3 size;
-        internal HashSet<Collider> inside = new HashSet<Collider>();
+        internal HashSet<Collider> inside = new();
     }
 
     public class Rigidbody : Component {
@@ -276,31 +246,27 @@ namespace UnityEngine {
 
     public class RectTransform : Component {
         public Vector2 sizeDelta;
-        public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
+        public Rect rect => new Rect(sizeDelta.x, sizeDelta.y);
     }
 
     public static class Scene {
-        public static List<GameObject> objects = new List<GameObject>();
-        internal static List<(MonoBehaviour behaviour, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
+        public static List<GameObject> objects = new();
+        internal static List<(MonoBehaviour behaviour, string method, float at)> invokes = new();
         static int frame;
 
         public static void Reset () {
             objects.Clear();
             invokes.Clear();
             frame = 0;
-            Time.time = 0;
             Input.held = new bool[3];
-            Input.last = new bool[3];
             PlayerPrefs.Load();
         }
 
-        internal static List<T> All<T> () {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
-        }
+        internal static List<T> All<T> () => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
 
         static void Each (string method, bool starting) {
             foreach (MonoBehaviour b in All<MonoBehaviour>()) {
-                if (b.startCalled != starting && b.enabled && b.alive && b.gameObject.alive && b.gameObject.activeInHierarchy) {
+                if (b.startCalled != starting && b.enabled && b.alive && b.gameObject.activeInHierarchy) {
                     b.startCalled = true;
                     b.Call(method);
                 }
@@ -336,8 +302,8 @@ namespace UnityEngine {
             List<Collider> colliders = All<Collider>();
             foreach (Collider trigger in colliders.Where(c => c.isTrigger)) {
                 foreach (Collider c in colliders.Where(c => c != trigger)) {
-                    Vector3 d = c.transform.position - trigger.transform.position;
-                    bool inside = Math.Abs(d.x) * 2 < trigger.size.x && Math.Abs(d.y) * 2 < trigger.size.y && Math.Abs(d.z) * 2 < trigger.size.z;
+                    Vector3 d = N.Vector3.Abs(c.transform.position - trigger.transform.position) * 2;
+                    bool inside = d.x < trigger.size.x && d.y < trigger.size.y && d.z < trigger.size.z;
                     if (inside && trigger.inside.Add(c)) {
                         trigger.gameObject.SendMessage("OnTriggerEnter", c);
                     } else if (!inside && trigger.inside.Remove(c)) {
@@ -357,6 +323,6 @@ namespace UnityEngine.UI {
     }
 
     public class Image : Component {
-        public Color color = new Color(1, 1, 1);
+        public Color color;
     }
 }

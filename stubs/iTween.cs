@@ -1,4 +1,4 @@
-// Small working replacement for the iTween library: Hash, MoveTo, ScaleTo and PunchScale, run as a component on the target.
+// Small working replacement for the iTween library, run as a component on the target.
 using System;
 using System.Collections;
 using System.Linq;
@@ -7,10 +7,10 @@ using UnityEngine;
 public class iTween : MonoBehaviour {
 
     string kind;
+    Hashtable args;
     Vector3 from, to;
-    float delay, time, elapsed;
-    bool begun, done;
-    string easetype, oncomplete;
+    float elapsed;
+    bool begun;
 
     public static Hashtable Hash (params object[] args) {
         Hashtable hash = new Hashtable();
@@ -26,27 +26,22 @@ public class iTween : MonoBehaviour {
 
     static void Begin (GameObject target, string kind, Vector3 to, Hashtable args) {
         iTween tween = target.components.OfType<iTween>().FirstOrDefault(t => t.kind == kind) ?? target.AddComponent<iTween>();
-        tween.kind = kind;
-        tween.to = to;
-        tween.time = Convert.ToSingle(args["time"] ?? 0);
-        tween.delay = Convert.ToSingle(args["delay"] ?? 0);
-        tween.easetype = args["easetype"] as string;
-        tween.oncomplete = args["oncomplete"] as string;
-        tween.elapsed = 0;
-        tween.begun = tween.done = false;
+        (tween.kind, tween.to, tween.args, tween.elapsed, tween.begun) = (kind, to, args, 0, false);
     }
 
     void Update () {
+        float delay = Convert.ToSingle(args?["delay"] ?? 0);
         elapsed += Time.deltaTime;
-        if (done || elapsed < delay) {
+        if (args == null || elapsed < delay) {
             return;
         }
         if (!begun) {
             from = kind == "move" ? transform.position : transform.localScale;
             begun = true;
         }
+        float time = Convert.ToSingle(args["time"]);
         float p = time > 0 ? Mathf.Clamp((elapsed - delay) / time, 0, 1) : 1;
-        float eased = easetype == "easeInOutSine" ? (1 - MathF.Cos(MathF.PI * p)) / 2 : p;
+        float eased = (string) args["easetype"] == "easeInOutSine" ? (1 - MathF.Cos(MathF.PI * p)) / 2 : p;
         if (kind == "move") {
             transform.position = Vector3.Lerp(from, to, eased);
         } else if (kind == "scale") {
@@ -54,9 +49,12 @@ public class iTween : MonoBehaviour {
         } else {
             transform.localScale = from + to * (MathF.Sin(p * MathF.PI * 6) * (1 - p));
         }
-        done = p >= 1;
-        if (done && oncomplete != null) {
-            gameObject.SendMessage(oncomplete);
+        if (p >= 1) {
+            string oncomplete = args["oncomplete"] as string;
+            args = null;
+            if (oncomplete != null) {
+                gameObject.SendMessage(oncomplete);
+            }
         }
     }
 }
