@@ -1,4 +1,4 @@
-// The start: does the engine's part. Builds the court, runs frames and takes the mouse from typed commands.
+// The start: builds the court, runs frames and takes the mouse from typed commands.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: the members the scripts call, a frame loop, gravity and box triggers.
+// Plain stand-in for the Unity engine: called members, a frame loop, gravity and box triggers.
 using System;
 using System.Collections.Generic;
 using System.IO;

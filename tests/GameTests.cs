@@ -3,8 +3,6 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class GameTests {
 
     const string AtSpot = "wait 21;click Rack;";
@@ -64,7 +62,7 @@ public class GameTests {
 
     [Fact]
     public void Colours () {
-        string[] s = Run("wait 1;show;wait 1;show");
+        string[] s = Run("wait 0.5;show;wait 1;show");
         Assert.NotEqual(s[1], s[2]);
         GameObject net = GameObject.Find("Net");
         net.AddComponent<TextColourify>();
