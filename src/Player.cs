@@ -63,7 +63,7 @@ public class Player : MonoBehaviour {
         if (started && Time.time > timeStarted + 60 && !ended) { // started but not ended and time has passed, just ended
             print("Time's up! Score: " + score);
             hoopCam.SetActive(false);
-            if (ball != null) {
+            if (ball != null && power > 0) {
                 Shoot();
             }
 
@@ -142,7 +142,7 @@ public class Player : MonoBehaviour {
     }
 
     void DoScores () {
-        if (ball != null) {
+        if (ball != null && power > 0) {
             Shoot();
         }
         iTween.MoveTo(gameObject, iTween.Hash(
