@@ -80,7 +80,8 @@ public class GameTests {
     [Fact]
     public void TimesUp () {
         string[] s = Run(Ended);
-        Shows(s[1] + s[2], "TimeText: 0", "Time's up! Score: 1", "ThreePoint: 0/0 (0%)");
+        Shows(s[1] + s[2], "TimeText: 0", "Time's up! Score: 1");
+        Shows(s[3], "ThreePoint: 0/0 (0%)");
         Assert.Matches(@"^\(2.00, 1.\d\d, 0.00\) facing \(1.00", s[3]);
         Assert.DoesNotContain("TimeText", s[3]);
     }
