@@ -180,7 +180,7 @@ public class Player : MonoBehaviour {
             }
         }
 
-        GameObject ref2 = FindObjectOfType<Reloader>().gameObject;
+        GameObject rack = FindObjectOfType<Reloader>().gameObject;
 
         if (spot == null) {
             lookTarget = GameObject.Find("RackFocus").transform;
@@ -195,9 +195,9 @@ public class Player : MonoBehaviour {
             "time", Vector3.Distance(transform.position, spot.transform.position) / 3,
             "oncomplete", "Arrived"
         ));
-        iTween.MoveTo(ref2, iTween.Hash(
+        iTween.MoveTo(rack, iTween.Hash(
             "easetype", "easeInOutSine",
-            "position", new Vector3(ref2.transform.position.x, ref2.transform.position.y, spot.transform.position.z),
+            "position", new Vector3(rack.transform.position.x, rack.transform.position.y, spot.transform.position.z),
             "time", Vector3.Distance(transform.position, spot.transform.position) / 2
         ));
 
