@@ -217,18 +217,14 @@ public class Player : MonoBehaviour {
         if (control) {
             Vector2 mouse = new Vector2(Input.GetAxisRaw("Mouse X"), Input.GetAxisRaw("Mouse Y"));
             
-            Transform t = transform;
-
-            t.Rotate(-mouse.y, 0, 0);
-            t.Rotate(0, mouse.x, 0, Space.World);
+            transform.Rotate(-mouse.y, 0, 0);
+            transform.Rotate(0, mouse.x, 0, Space.World);
             
-            if (t.forward.y > 0.9f) {
-                t.forward = new Vector3(t.forward.x, 0.9f, t.forward.z);
-            } else if (t.forward.y < -0.9f) {
-                t.forward = new Vector3(t.forward.x, -0.9f, t.forward.z);
+            if (transform.forward.y > 0.9f) {
+                transform.forward = new Vector3(transform.forward.x, 0.9f, transform.forward.z);
+            } else if (transform.forward.y < -0.9f) {
+                transform.forward = new Vector3(transform.forward.x, -0.9f, transform.forward.z);
             }
-
-            transform.rotation = t.rotation;
         } else if (lookTarget != null) {
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(lookTarget.position - transform.position, Vector3.up), Time.deltaTime * 4);
         }
